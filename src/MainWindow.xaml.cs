@@ -26,6 +26,7 @@ namespace ReadyItemsScreen
     {
 
         private IScreen CurrentScreen = null;
+        private IDisposable screenSubscription;
         public System.Drawing.Color PixelColor;
         public static List<string> Items
         {
@@ -50,6 +51,7 @@ namespace ReadyItemsScreen
                 ItemInListCount = 0;
                 this.InitializeComponent();
                 ListOfItems.CollectionChanged += CollectionChanged;
+                screenSubscription = PluginContext.Notifications.ScreenChanged.Subscribe(screen => CurrentScreen = screen);
             }
 
             catch (Exception ex)
@@ -134,6 +136,7 @@ namespace ReadyItemsScreen
                     {
 
                         ItemsList.ItemsSource = ListOfItems;
+                        ReadyItemsScreenPlugin.button.ButtonFlashing();
                         // While an order screen is open, a notification is used instead of showing
                         // the window over the order.
                         if (screen is IScreenWithOrder)
@@ -142,6 +145,7 @@ namespace ReadyItemsScreen
                         }
                        else
                         {
+                            GetDesktopColor(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / 2, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / 2);
                             if (BlockWindow == true)
                             {                               
                                 Show();                               
@@ -260,6 +264,7 @@ namespace ReadyItemsScreen
         }
         public void Dispose()
         {
+            screenSubscription?.Dispose();
         }
     }
     /// <summary>

@@ -69,6 +69,7 @@ namespace ReadyItemsScreen
             // Empties the stack, so calling Dispose again releases nothing twice.
             while (subscriptions.Count > 0)
                 subscriptions.Pop().Dispose();
+            dialog?.Dispose();
             PluginContext.Log.Info("Disposing plugin");
         }
        

@@ -10,6 +10,7 @@ using Resto.Front.Api;
 using Resto.Front.Api.Data.Common;
 using Resto.Front.Api.Data.Kitchen;
 using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Screens;
 
 namespace FrontHost
 {
@@ -53,7 +54,11 @@ namespace FrontHost
         private readonly Dictionary<Guid, IOrder> orders = new Dictionary<Guid, IOrder>();
         private readonly Subject<EntityChangedEventArgs<IKitchenOrder>> kitchenOrderChanged = new Subject<EntityChangedEventArgs<IKitchenOrder>>();
 
+        private readonly Subject<IScreen> screenChanged = new Subject<IScreen>();
+
         public IObservable<EntityChangedEventArgs<IKitchenOrder>> KitchenOrderChanged => kitchenOrderChanged;
+
+        public IObservable<IScreen> ScreenChanged => screenChanged;
 
         public Guid CreateOrder()
         {

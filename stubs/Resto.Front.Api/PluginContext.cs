@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Resto.Front.Api.Data.Common;
 using Resto.Front.Api.Data.Kitchen;
 using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Screens;
 
 namespace Resto.Front.Api
 {
@@ -50,5 +51,10 @@ namespace Resto.Front.Api
     public interface INotificationService
     {
         IObservable<EntityChangedEventArgs<IKitchenOrder>> KitchenOrderChanged { get; }
+
+        /// <summary>
+        /// The screen the host shows, each time it changes.
+        /// </summary>
+        IObservable<IScreen> ScreenChanged { get; }
     }
 }
