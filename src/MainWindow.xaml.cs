@@ -199,8 +199,8 @@ namespace ReadyItemsScreen
             PluginContext.Log.Info("Enterance in EditListOfOrders method");
             // Match by item Id, so repeated change events for the same item never add it twice.
             CookingItemExtended presentItem = ListOfItems.FirstOrDefault(i => i.Id == item.Id);
-            // The cast gives null for items that are not product items; reading Amount or Product
-            // would then throw.
+            // The cast gives null for items that are not product items; those are listed without
+            // a dish name and amount.
             var productItem = item as IKitchenOrderProductItem;
             if (presentItem == null & item.ProcessingStatus == KitchenOrderItemProcessingStatus.Done)
             {
@@ -209,17 +209,19 @@ namespace ReadyItemsScreen
                     Id = item.Id,
                     KitchenOrder = kitchenorder,
                     KitchenOrderCookingItem = item,
-                    ItemAmount = productItem.Amount.ToString(),
-                    ItemName = productItem.Product.Name,
+                    ItemAmount = productItem?.Amount.ToString(),
+                    ItemName = productItem?.Product.Name,
                     SectionName = item.Kitchen.Name,
                     Waiter = WaiterName,
                     Table = TableNumber,
                     State = "Готово"
                 };
-                // ListOfItems is bound to the ListBox, so changes are made on the UI thread.
+                // ListOfItems is bound to the ListBox, so changes are made on the UI thread. The Id
+                // is matched again there, as an earlier change event may have queued the same item.
                 UiDispatcher.DispatcherCallback(() =>
                 {
-                    ListOfItems.Add(itemExt);
+                    if (!ListOfItems.Any(i => i.Id == itemExt.Id))
+                        ListOfItems.Add(itemExt);
                 });
             }
             if (presentItem != null & item.ProcessingStatus == KitchenOrderItemProcessingStatus.Served)

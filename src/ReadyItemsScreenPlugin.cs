@@ -23,8 +23,8 @@ namespace ReadyItemsScreen
         {
             try
             {
-                // Both windows are built on the UI thread. The subscription below may run before
-                // this callback, so dialog can still be null when the first event arrives.
+                // Both windows are built on the UI thread. OnOrderChanged queues its work behind
+                // this callback, so dialog is set before the first event is handled.
                 UiDispatcher.DispatcherCallback(() =>
                 {
                     dialog = new MainWindow();
@@ -57,7 +57,10 @@ namespace ReadyItemsScreen
                 {
                    return;
                 }
+                UiDispatcher.DispatcherCallback(() =>
+                {
                     dialog.ChangeItems(order);
+                });
             }
             catch (Exception e)
             {
