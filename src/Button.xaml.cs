@@ -58,8 +58,8 @@ namespace ReadyItemsScreen
             ShowOrders.Background = Brushes.Black;
             ShowOrders.Foreground = Brushes.White;
             Left = WindowWidth / 6.25;
-            Height = (double)WindowHeight / 11.5;
-            Top = (double)WindowHeight - Height;
+            Height = WindowHeight / 11.5;
+            Top = WindowHeight - Height;
             ShowOrders.Foreground = Brushes.White;
             ShowOrders.Height = WindowHeight / 11.5;
             ShowOrders.Width = 160;

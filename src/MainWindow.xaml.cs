@@ -179,8 +179,7 @@ namespace ReadyItemsScreen
                 {
                     // The lookup does not depend on the item, so it gives the same result on every
                     // pass; items of orders it cannot find are ignored.
-                    var ord = PluginContext.Operations.TryGetOrderById(order.BaseOrderId);
-                    if (ord != null)
+                    if (PluginContext.Operations.TryGetOrderById(order.BaseOrderId) != null)
                         EditListOfOrders(order, item, order.Waiter.Name, order.Table.Number);
 
                 }
